@@ -15,6 +15,10 @@ namespace UnityEngine
             {
                 var clone = component.Clone();
                 clone.gameObject = copy;
+                if (clone is MonoBehaviour behaviour)
+                {
+                    behaviour.awoken = behaviour.started = false;
+                }
                 copy.components.Add(clone);
             }
             copy.transform.position = position;
@@ -79,19 +83,12 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-        internal virtual Component Clone() => (Component)MemberwiseClone();
+        internal Component Clone() => (Component)MemberwiseClone();
     }
 
     public class MonoBehaviour : Component
     {
         internal bool awoken, started;
-
-        internal override Component Clone()
-        {
-            var clone = (MonoBehaviour)base.Clone();
-            clone.awoken = clone.started = false;
-            return clone;
-        }
 
         /// <summary>Calls the message by name, public or private, as the engine does.</summary>
         internal void Send(string message, params object[] args)
