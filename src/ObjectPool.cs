@@ -31,7 +31,7 @@ public class AudioPlayerDestroy : MonoBehaviour
 /// </summary>
 public class ObjectPool : MonoBehaviour
 {
-    [Space]public List<List<GameObject>> objectLists;
+    [Space]public List<List<GameObject>> objectLists = new List<List<GameObject>>();
     [Space]public int listSize = 4;
     public int audiosourceID;
     public static ObjectPool current;
@@ -44,6 +44,7 @@ public class ObjectPool : MonoBehaviour
         if (current != null && current != this)
         {
             Destroy(gameObject);
+            return;
         }
 
         // Layer 11 never collides with itself, and no layer collides with layer 31.
@@ -80,7 +81,7 @@ public class ObjectPool : MonoBehaviour
         RemoveInstances();
     }
 
-    private void OnDisabled()
+    private void OnDisable()
     {
         RemoveInstances();
     }

@@ -166,6 +166,19 @@ public class PoolTests : SceneTest
     }
 
     [Fact]
+    public void APoolInASceneLoadedAgainGivesWayToTheOneThatPersists()
+    {
+        Run("");
+        var kept = ObjectPool.current;
+        var again = new GameObject("pool").AddComponent<ObjectPool>();
+        again.objects = kept.objects;
+        Run("");
+        Assert.Same(kept, ObjectPool.current);
+        ObjectPool.current.PlaySound(new AudioClip(0.3f));
+        Assert.Equal(1, Playing);
+    }
+
+    [Fact]
     public void MeatballsGoBackAfterTheirTime()
     {
         Run("Mouse0");
