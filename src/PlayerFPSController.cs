@@ -171,13 +171,13 @@ public class PlayerFPSController : MonoBehaviour
         if(Input.GetMouseButton(0)) {
             Cursor.lockState = CursorLockMode.Locked;
             Cursor.visible = false;
-            var ektik = ObjectPool.current.Spawn(1, playerCamera.transform.position + (playerCamera.transform.forward-playerCamera.transform.TransformDirection(Vector3.right*.4f)) + gameObject.transform.TransformDirection(m_movement * Time.deltaTime), playerCamera.transform.rotation);
+            var leftMeatball = ObjectPool.current.Spawn(1, playerCamera.transform.position + (playerCamera.transform.forward-playerCamera.transform.TransformDirection(Vector3.right*.4f)) + gameObject.transform.TransformDirection(m_movement * Time.deltaTime), playerCamera.transform.rotation);
             // Adds up to ±0.1 random spread per axis on top of the forward direction before
             // scaling to 200.
-            ektik.GetComponent<Rigidbody>().velocity = (new Vector3(Random.Range(-.1f,.1f), Random.Range(-.1f,.1f), Random.Range(-.1f,.1f))+ playerCamera.transform.forward)*200.0f;
+            leftMeatball.GetComponent<Rigidbody>().velocity = (new Vector3(Random.Range(-.1f,.1f), Random.Range(-.1f,.1f), Random.Range(-.1f,.1f))+ playerCamera.transform.forward)*200.0f;
 
-            var ektik2 = ObjectPool.current.Spawn(1, playerCamera.transform.position + (playerCamera.transform.forward+playerCamera.transform.TransformDirection(Vector3.right*.4f)) + gameObject.transform.TransformDirection(m_movement * Time.deltaTime), playerCamera.transform.rotation);
-            ektik2.GetComponent<Rigidbody>().velocity = (new Vector3(Random.Range(-.1f,.1f), Random.Range(-.1f,.1f), Random.Range(-.1f,.1f))+ playerCamera.transform.forward)*200.0f;
+            var rightMeatball = ObjectPool.current.Spawn(1, playerCamera.transform.position + (playerCamera.transform.forward+playerCamera.transform.TransformDirection(Vector3.right*.4f)) + gameObject.transform.TransformDirection(m_movement * Time.deltaTime), playerCamera.transform.rotation);
+            rightMeatball.GetComponent<Rigidbody>().velocity = (new Vector3(Random.Range(-.1f,.1f), Random.Range(-.1f,.1f), Random.Range(-.1f,.1f))+ playerCamera.transform.forward)*200.0f;
 
             if(meattime <=0) {
                 ObjectPool.current.PlaySound(meatballshot);
